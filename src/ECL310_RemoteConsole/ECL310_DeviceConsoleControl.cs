@@ -2,6 +2,7 @@ using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
 using Drivers.Dorrevia.EclComfort210.Data;
 using Drivers.Dorrevia.X10.Descriptors.Manifest;
+using DeviceInfo = Drivers.Dorrevia.EclComfort210.Data.DeviceInfo;
 using Lers;
 using Lers.Core;
 using Lers.Poll;

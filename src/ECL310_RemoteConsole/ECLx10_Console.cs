@@ -7,6 +7,7 @@ using Lers;
 using Lers.Poll;
 using Drivers.Dorrevia.X10.Descriptors;
 using Drivers.Dorrevia.X10.Descriptors.Manifest;
+using DeviceInfo = Drivers.Dorrevia.EclComfort210.Data.DeviceInfo;
 
 namespace ECL310_RemoteConsole
 {
