@@ -142,9 +142,8 @@ namespace DevExpress.XtraEditors.Mask
         /// <summary>Knows the numeric masks: "d" for whole numbers, "fN" for N decimal places.</summary>
         public void Set(string name, object value)
         {
-            var mask = value as string ?? "";
             if (name == "mask")
-                _editor.DecimalPlaces = mask.StartsWith("f") ? int.Parse(mask.Substring(1)) : 0;
+                _editor.DecimalPlaces = value is string mask && mask.StartsWith("f") ? int.Parse(mask.Substring(1)) : 0;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Lers.Poll
         public RemoteConsole(SimulatedController controller)
         {
             _controller = controller;
-            _idleTimer.Tick += async (sender, e) => await DisconnectAsync();
+            _idleTimer.Tick += (sender, e) => DisconnectAsync();
         }
 
         /// <summary>The link closes itself when no request has passed for this long.</summary>
