@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using ECL310_RemoteConsole;
 using Lers;
 using Lers.Core;
 using Lers.Plugins;

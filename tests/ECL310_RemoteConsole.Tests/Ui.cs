@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
-using ECL310_RemoteConsole;
 using Lers;
 using Lers.Core;
 using Lers.Poll;
