@@ -65,19 +65,11 @@ namespace DevExpress.XtraLayout
 
 namespace DevExpress.XtraLayout.Utils
 {
+    /// <summary>Accepted for the designer; the stand-in lays nothing out with it.</summary>
     public struct Padding
     {
         public Padding(int left, int right, int top, int bottom)
         {
-            Left = left;
-            Right = right;
-            Top = top;
-            Bottom = bottom;
         }
-
-        public int Left { get; }
-        public int Right { get; }
-        public int Top { get; }
-        public int Bottom { get; }
     }
 }
