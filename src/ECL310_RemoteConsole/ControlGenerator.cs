@@ -14,8 +14,8 @@ namespace ECL310_RemoteConsole {
 				throw new ArgumentNullException(nameof(configuration));
 			}
 			// Conversion IDs must be unique; a duplicate makes ToDictionary throw and nothing is
-			// generated.
-			var dic = configuration.ConversionsRoot.Conversions.ToDictionary(x => x.Conversions_ID);
+			// generated. A description without conversions gives no dictionary.
+			var dic = configuration.ConversionsRoot?.Conversions?.ToDictionary(x => x.Conversions_ID);
 			foreach(var group in configuration.DeviceInfo.Groups) {
 				// Groups with no Param elements get neither a page nor an accordion item.
 				if(group.Parameters != null) {
@@ -82,9 +82,9 @@ namespace ECL310_RemoteConsole {
 			if(item.Scale == 1 || item.Scale == 0) {
 				paramSpinEdit.Properties.MaskSettings.Set("mask", "d");
 			} else {
-				// Decimal places come from log10 of the scale, so scale 100 gives mask f2 and step
-				// 0.01; a scale that is not a power of ten gives a fractional digit count.
-				paramSpinEdit.Properties.MaskSettings.Set("mask", $"f{Math.Log10(item.Scale)}");
+				// Decimal places come from log10 of the scale, rounded up, so scale 100 gives mask f2
+				// and step 0.01, and scale 2 gives mask f1 and step 0.5.
+				paramSpinEdit.Properties.MaskSettings.Set("mask", $"f{Math.Ceiling(Math.Log10(item.Scale))}");
 				paramSpinEdit.Properties.Increment = Convert.ToDecimal(1.0 / item.Scale);
 			}
 			paramSpinEdit.Properties.UseMaskAsDisplayFormat = true;

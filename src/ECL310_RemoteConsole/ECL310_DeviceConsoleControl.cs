@@ -178,6 +178,8 @@ namespace ECL310_RemoteConsole
       _editParameters.Clear();
       _parameterSpinEditors.Clear();
 
+      foreach (var page in _accordionPage.Values)
+        page.Dispose();
       _accordionPage.Clear();
       navigationFrame.Pages.Clear();
       navigationFrame.Controls.Clear();
@@ -203,9 +205,9 @@ namespace ECL310_RemoteConsole
       var mainConfig = GetMainConfiguration(deviceInfo);
       var additionalConfig = GetAdditionalConfiguration(deviceInfo);
 
-      // A missing additional description is only a warning. The exception is raised only when
-      // neither resource exists.
-      if (mainConfig == null && additionalConfig == null)
+      // A missing additional description is only a warning. The exception is raised when the main
+      // description is missing, since the additional one is merged into it.
+      if (mainConfig == null)
         throw new Exception($"Для устройства не установлен список возможных параметров.");
 
       return MergeConfigurations(mainConfig, additionalConfig);
@@ -346,6 +348,11 @@ namespace ECL310_RemoteConsole
 
         if (editParameters != null)
         {
+          // Handlers are detached for the re-read, so device values are not recorded as user edits.
+          foreach (var editor in _parameterSpinEditors.Keys)
+          {
+            editor.EditValueChanged -= SpinEdit_EditValueChanged;
+          }
           //Повторное чтение обновлённых параметров
           await ReadParameters(editParameters.SelectMany(x => x).ToList());
 

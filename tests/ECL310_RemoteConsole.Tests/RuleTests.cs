@@ -110,7 +110,7 @@ namespace ECL310_RemoteConsole.Tests
                 Assert.Contains(console.Log, line => line.Contains("Warning") && line.Contains("A217"));
             }
 
-            using (var console = new ConsoleUnderTest(new SimulatedController { Model = "ECL999", FirmwareVersion = "1.0", Application = "A1" }))
+            using (var console = new ConsoleUnderTest(new SimulatedController { Model = "ECL999", FirmwareVersion = "1.0", Application = "A260" }))
             {
                 console.Connect();
                 Assert.Contains(console.Log, line => line.Contains("Error") && line.Contains("не установлен список возможных параметров"));
