@@ -15,7 +15,7 @@ namespace ECL310_RemoteConsole {
 			}
 			// Conversion IDs must be unique; a duplicate makes ToDictionary throw and nothing is
 			// generated. A description without conversions gives no dictionary.
-			var dic = configuration.ConversionsRoot?.Conversions?.ToDictionary(x => x.Conversions_ID);
+			var conversions = configuration.ConversionsRoot?.Conversions?.ToDictionary(x => x.Conversions_ID);
 			foreach(var group in configuration.DeviceInfo.Groups) {
 				// Groups with no Param elements get neither a page nor an accordion item.
 				if(group.Parameters != null) {
@@ -24,7 +24,6 @@ namespace ECL310_RemoteConsole {
 						Dock = System.Windows.Forms.DockStyle.Fill,
 						Location = new Point(0, 0)
 					};
-					AccordionControlElement accordionControlElement1;
 					// Row i sits at y = 15 + 26 * i for labels and 12 + 26 * i for the editor; row
 					// 3 puts labels at 93.
 					for(int i = 0; i < group.Parameters.Length; i++) {
@@ -46,14 +45,13 @@ namespace ECL310_RemoteConsole {
 					accordionPg.Controls.Add(scroll);
 					navigationFrame.Controls.Add(accordionPg);
 					navigationFrame.Pages.Add(accordionPg);
-					AccordionControlElement accordionControlElement2 = new AccordionControlElement();
-					accordionControlElement2.Name = group.Caption + "AccordionControlElement";
-					accordionControlElement2.Style = DevExpress.XtraBars.Navigation.ElementStyle.Item;
-					accordionControlElement2.Text = group.Caption;
-					accordionControlElement1 = accordionControlElement2;
-					accordionControlElement.Elements.Add(accordionControlElement1);
+					AccordionControlElement groupElement = new AccordionControlElement();
+					groupElement.Name = group.Caption + "AccordionControlElement";
+					groupElement.Style = ElementStyle.Item;
+					groupElement.Text = group.Caption;
+					accordionControlElement.Elements.Add(groupElement);
 					// Maps the accordion item to its page so a click can show the matching page.
-					accordionPage[accordionControlElement1] = accordionPg;
+					accordionPage[groupElement] = accordionPg;
 				}
 			}
 			// Index 0 assumes at least one group produced a page.
