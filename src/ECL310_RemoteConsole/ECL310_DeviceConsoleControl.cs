@@ -208,7 +208,7 @@ namespace ECL310_RemoteConsole
       // A missing additional description is only a warning. The exception is raised when the main
       // description is missing, since the additional one is merged into it.
       if (mainConfig == null)
-        throw new Exception($"Для устройства не установлен список возможных параметров.");
+        throw new Exception("Для устройства не установлен список возможных параметров.");
 
       return MergeConfigurations(mainConfig, additionalConfig);
     }
@@ -247,15 +247,15 @@ namespace ECL310_RemoteConsole
         return mainConfig;
 
       var groups = mainConfig.DeviceInfo.Groups.ToDictionary(x => x.GroupNumber);
-      foreach (var config in additionalConfig.DeviceInfo.Groups)
+      foreach (var additionalGroup in additionalConfig.DeviceInfo.Groups)
       {
-        if (config == null)
+        if (additionalGroup == null)
           continue;
 
-        if (groups.TryGetValue(config.GroupNumber, out Group group))
-          group.Parameters = group.Parameters.Union(config.Parameters).ToArray();
+        if (groups.TryGetValue(additionalGroup.GroupNumber, out Group group))
+          group.Parameters = group.Parameters.Union(additionalGroup.Parameters).ToArray();
         else
-          groups[config.GroupNumber] = config;
+          groups[additionalGroup.GroupNumber] = additionalGroup;
 
       }
 
@@ -341,12 +341,12 @@ namespace ECL310_RemoteConsole
 
         // Whole groups containing any edited PNU are re-read, not just the edited parameters. The
         // result is null only when there is no configuration.
-        var editParameters = GetParaetersToRead(_configuration, _editParameters.Keys.ToList());
+        var parametersToRead = GetParaetersToRead(_configuration, _editParameters.Keys.ToList());
         // Edits are cleared once the write succeeds. After a failure they stay recorded and the
         // link is closed.
         _editParameters.Clear();
 
-        if (editParameters != null)
+        if (parametersToRead != null)
         {
           // Handlers are detached for the re-read, so device values are not recorded as user edits.
           foreach (var editor in _parameterSpinEditors.Keys)
@@ -354,7 +354,7 @@ namespace ECL310_RemoteConsole
             editor.EditValueChanged -= SpinEdit_EditValueChanged;
           }
           //Повторное чтение обновлённых параметров
-          await ReadParameters(editParameters.SelectMany(x => x).ToList());
+          await ReadParameters(parametersToRead.SelectMany(x => x).ToList());
 
           foreach (var editor in _parameterSpinEditors.Keys)
           {
@@ -372,12 +372,12 @@ namespace ECL310_RemoteConsole
 
     private static IEnumerable<Parameter[]> GetParaetersToRead(Configuration configuration, List<ushort> editParametersKeys)
     {
-      IEnumerable<Parameter[]> editParameters = null;
+      IEnumerable<Parameter[]> parametersToRead = null;
       if (configuration != null)
-        editParameters = editParametersKeys.SelectMany(param => configuration.DeviceInfo.Groups, (param, configGroup) => new { param, configGroup })
+        parametersToRead = editParametersKeys.SelectMany(param => configuration.DeviceInfo.Groups, (param, configGroup) => new { param, configGroup })
                .Where(e => e.configGroup.Parameters.Any(x => x.PNU == e.param))
                .Select(e => e.configGroup.Parameters);
-      return editParameters;
+      return parametersToRead;
     }
 
     private void accordionControl_ElementClick(object sender, ElementClickEventArgs e)
