@@ -291,16 +291,15 @@ namespace ECL310_RemoteConsole
         {
             var highValue = (ushort)((writeValue & 0xFFFF0000) >> 16);
 
-            var request16 = new
+            var highRequest = new
                             {
                                 number = parameterNumber,
                                 value = highValue
                             };
-            bool result16 = await this._remoteConsole.ExecDriverRequest("ecl.writeParameter", request16);
+            bool highWritten = await this._remoteConsole.ExecDriverRequest("ecl.writeParameter", highRequest);
 
-            if (!result16)
+            if (!highWritten)
             {
-                
                 return false;
             }
 

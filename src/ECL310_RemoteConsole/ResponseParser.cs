@@ -16,10 +16,10 @@ namespace ECL310_RemoteConsole
         /// <summary>
         /// Массив байт, используемый парсером для формирования значений.
         /// </summary>
-        private byte[] _bytes { get; }
+        private readonly byte[] _bytes;
 
         /// <summary>
-        /// Конструируетм объект <see cref="ResponseParser"/>.
+        /// Конструирует объект <see cref="ResponseParser"/>.
         /// </summary>
         /// <param name="bytes">Массив байт, используемый парсером для формирования значений.</param>
         public ResponseParser(byte[] bytes)
